@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Marcador : MonoBehaviour {
+
+	void Start () {
+	
+	}
+		
+
+	void Update () {
+	
+	}
+}

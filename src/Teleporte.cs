@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Paired teleporter. An entering object is moved to otherTele and recorded there, so appearing
+/// inside the partner's trigger does not send it straight back.
+/// </summary>
+public class Teleporte : MonoBehaviour
+{
+
+    public GameObject otherTele;
+
+    public List<GameObject> teleportedObjects = new List<GameObject>();
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        
+
+        bool t = false;
+        bool t2 = false;
+
+        for (int i = 0; i < otherTele.GetComponent<Teleporte>().teleportedObjects.Count; i++)
+        {
+
+            if (otherTele.GetComponent<Teleporte>().teleportedObjects[i] == other.gameObject)
+            {
+
+
+                t = true;
+
+            }
+
+        }
+
+        for (int i = 0; i < teleportedObjects.Count; i++)
+        {
+            if (teleportedObjects[i] == other.gameObject)
+            {
+                    
+                t2 = true;
+            }
+        }
+
+        // The object has just arrived here from the partner, so it is ignored until it leaves.
+        if (t2 == true)
+        {          
+            return;
+        }
+
+
+        
+
+        if (t == false)
+        {
+            otherTele.GetComponent<Teleporte>().teleportedObjects.Add(other.gameObject);
+            other.gameObject.transform.position = otherTele.transform.position;
+        }
+
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+
+        // Leaving clears the arrival record, so the object can teleport again on its next entry.
+        for (int i = 0; i < teleportedObjects.Count; i++)
+        {
+            if (teleportedObjects[i] == other.gameObject)
+            {
+
+                teleportedObjects.RemoveAt(i);
+            }
+
+        }
+
+    }
+}

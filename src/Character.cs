@@ -44,6 +44,7 @@ public class Character : MonoBehaviour
     public State _state;
     public enum State
     {
+        Idle,
         Stoped,
         Moving,
         Enter,

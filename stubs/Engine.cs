@@ -376,7 +376,7 @@ namespace UnityEngine
 
         internal static IEnumerable<Component> Components(bool withInactive)
         {
-            return objects.Where(g => !g.destroyed && (withInactive || g.activeInHierarchy)).SelectMany(g => g.components.ToList());
+            return objects.ToList().Where(g => !g.destroyed && (withInactive || g.activeInHierarchy)).SelectMany(g => g.components.ToList());
         }
 
         internal static void LoadScene(string name, AsyncOperation op)
@@ -455,6 +455,7 @@ namespace UnityEngine
 
         internal static void SendToObject(GameObject go, string message, object value)
         {
+            if (!go.activeInHierarchy) return;
             foreach (Component c in go.components.ToList())
                 if (c is MonoBehaviour b && b.awoken && !b.destroyed) Send(b, message, new[] { value });
         }

@@ -173,6 +173,7 @@ namespace UnityEngine.Purchasing
     }
 }
 
+#pragma warning disable CS0067 // the game subscribes to events the stand-in never raises
 namespace GoogleMobileAds.Api
 {
     public class AdRequest

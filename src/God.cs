@@ -242,9 +242,8 @@ public class God : MonoBehaviour {
         string[] _data = _timeSeparator[0].Split('/');
         string[] _time = _timeSeparator[1].Split(':');
 
-        // Expects "month/day/year hour:minute:second" as produced by DateTime.ToString under a
-        // US-style culture; another format or an AM/PM suffix in the saved text makes this parse
-        // throw or misread.
+        // Expects "month/day/year hour:minute:second", the invariant culture's form that Save
+        // writes.
         lastDaily = new DateTime(int.Parse(_data[2]), int.Parse(_data[0]), int.Parse(_data[1]), int.Parse(_time[0]), int.Parse(_time[1]), int.Parse(_time[2]));
     }
 
@@ -302,8 +301,9 @@ public class God : MonoBehaviour {
 
         _saveString = string.Empty;
         _saveString = totalCoins + "|" + totalMedals + "|" + huntLevel + "|" + currentLanguage + "|" + equipedBalloon + "|" + currentLlama + "|" + dailyRewardTimes;
-        // Stored in DateTime.ToString form, which Load splits on ' ', '/' and ':'.
-        PlayerPrefs.SetString("LastDaily", lastDaily.ToString());
+        // Stored in the invariant culture's DateTime.ToString form, which Load splits on ' ', '/'
+        // and ':'.
+        PlayerPrefs.SetString("LastDaily", lastDaily.ToString(System.Globalization.CultureInfo.InvariantCulture));
         PlayerPrefs.SetString("Stats", _saveString);
     }
     #endregion

@@ -31,7 +31,7 @@ public class HuntDieScreen : MonoBehaviour {
             if (LlamaWarningHunt._llamaWarning.enabled)
                 return;
 
-            InGameSceneManager._inGameSceneManager.HomeScreen();
+            ChalengeLevelManager._chalengeLevelManager.HomeScreen();
         }
     }
 

@@ -30,7 +30,7 @@ public class HuntLevelComplete : MonoBehaviour {
     private void Update() {
         if (Input.GetKeyDown(KeyCode.Escape)) {
             if (canBack)
-                InGameSceneManager._inGameSceneManager.HomeScreen();
+                ChalengeLevelManager._chalengeLevelManager.HomeScreen();
         }
     }
 
@@ -105,8 +105,6 @@ public class HuntLevelComplete : MonoBehaviour {
         }
         else {
             homeBt.SetActive(true);
-            // Uses <= here but < in CloseBalloonGroup, so the last hunt level picks different
-            // buttons on the two paths.
             if(God._god.huntLevel <= God._god._wordsData[0].levelsData.Length) {
                 nextSceneBt.SetActive(true);
             }
@@ -131,7 +129,7 @@ public class HuntLevelComplete : MonoBehaviour {
 
         canBack = true;
 
-        if (God._god.huntLevel < God._god._wordsData[0].levelsData.Length) {
+        if (God._god.huntLevel <= God._god._wordsData[0].levelsData.Length) {
             nextSceneBt.SetActive(true);
         }
         else {

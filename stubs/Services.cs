@@ -222,15 +222,14 @@ namespace GoogleMobileAds.Api
         public void Hide() { shown = false; }
     }
 
-    public class InterstitialAd
+    // What the interstitial and the rewarded video share: loading, and playing through to closed.
+    public abstract class FullScreenAd
     {
         bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string adUnitId) { }
-
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = MobileAds.fill;
             if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -239,43 +238,42 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
-        public void Show()
+        // The ad opens, plays, closes and is left unloaded.
+        protected void Play(string kind, Action playing)
         {
             if (!loaded) return;
             loaded = false;
-            Debug.Log("AdMob: interstitial played");
+            Debug.Log("AdMob: " + kind + " played");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
+            playing?.Invoke();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) { Load(); }
+
+        public void Show() { Play("interstitial", null); }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
 
-        bool loaded;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            loaded = MobileAds.fill;
-            if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-        }
-
-        public bool IsLoaded() { return loaded; }
+        public void LoadAd(AdRequest request, string adUnitId) { Load(); }
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
-            Debug.Log("AdMob: rewarded video played");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            Play("rewarded video", () => {
+                OnAdStarted?.Invoke(this, EventArgs.Empty);
+                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            });
         }
 
         internal static void Reset() { Instance = new RewardBasedVideoAd(); MobileAds.fill = true; }

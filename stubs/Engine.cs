@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return Engine.Components(false).Where(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
+            return Engine.Components(false).Where(type.IsInstanceOfType).ToArray();
         }
     }
 

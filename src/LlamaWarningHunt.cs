@@ -36,7 +36,7 @@ public class LlamaWarningHunt : MonoBehaviour {
 
 
 	public void NoVideo(){
-		
+		SetActiveTrue ();
         okBt.SetActive(true);
 		noBt.SetActive (false);
 		yesBt.SetActive (false);

@@ -28,7 +28,7 @@ public class HuntDieScreen : MonoBehaviour {
     void Update() {
         if (Input.GetKeyDown(KeyCode.Escape)) {
             // While the warning popup is open, Back closes nothing here so the popup keeps focus.
-            if (LlamaWarningHunt._llamaWarning.enabled)
+            if (LlamaWarningHunt._llamaWarning.gameObject.activeSelf)
                 return;
 
             ChalengeLevelManager._chalengeLevelManager.HomeScreen();

@@ -54,6 +54,8 @@ public class LevelTests {
         Assert.Equal(new Vector3(100, 100, 100), Character._character.transform.position);
         Assert.True(temple[0].llama);
         Assert.True(temple[1].unlocked);
+        Engine.Broadcast("OnApplicationPause", false);
+        Assert.False(PauseScreen._pauseScreen.gameObject.activeSelf);
         level.levelCompletedGroup.GetComponent<LevelComplete>().NextScene();
         Host.RunUntil(() => Engine.scene == Scenes.LevelName(1, 1));
         Assert.False(God._god.timeAtack);

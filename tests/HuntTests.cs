@@ -11,8 +11,8 @@ public class HuntTests {
 
     // An enemy in the path, a tap, and the death screen after the blood.
     static HuntDieScreen Die(ChalengeLevelManager hunt) {
-        Engine.Build(() => LevelTests.Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
-        LevelTests.Tap();
+        Engine.Build(() => Level.Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
+        Level.Tap();
         Host.RunUntil(() => hunt.blood.activeSelf);
         Assert.NotEqual(new Vector3(0, 1, -10), ShakeEffect._shake.transform.localPosition);
         Host.RunUntil(() => hunt.dieScreen.activeSelf);
@@ -45,7 +45,7 @@ public class HuntTests {
         ChalengeLevelManager hunt = HuntScene.Enter(1);
         Assert.Equal(0, God._god.totalMedals);
         Assert.Equal("Hunt 1", hunt.huntRibbonText.text);
-        LevelTests.Tap();
+        Level.Tap();
         Assert.False(hunt.huntRibbon.activeSelf);
         Assert.False(hunt.touchStart.activeSelf);
         Host.RunUntil(() => hunt.llamaCanvas.activeSelf);
@@ -77,7 +77,7 @@ public class HuntTests {
     [Fact]
     public void ABalloonBeforeTheLastHuntStillOffersTheNextHuntAndEscapeThenGoesHome() {
         ChalengeLevelManager hunt = HuntScene.Enter(8);
-        LevelTests.Tap();
+        Level.Tap();
         Host.RunUntil(() => hunt.llamaCanvas.activeSelf);
         HuntLevelComplete win = WinScreen(hunt);
         Assert.True(God._god._balloons[3].unlocked);
@@ -160,7 +160,7 @@ public class HuntTests {
     [Fact]
     public void PauseInAHuntRetriesOrGoesHome() {
         ChalengeLevelManager hunt = HuntScene.Enter(1);
-        LevelTests.Tap();
+        Level.Tap();
         Escape();
         PauseScreen pause = PauseScreen._pauseScreen;
         Assert.Equal(0, Time.timeScale);

@@ -4,7 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelTests {
+// Entering a level, tapping, and walls or triggers put in its way.
+public static class Level {
 
     // Enters level l of temple 1 from the menu through Loading, as a level button does.
     public static InGameSceneManager Play(int l, bool timeAttack = false) {
@@ -27,12 +28,6 @@ public class LevelTests {
         }
     }
 
-    // Taps to run and waits for the finish canvas after the portal.
-    static void Win(InGameSceneManager level) {
-        Tap();
-        Host.RunUntil(() => level.llamaCanvas.activeSelf);
-    }
-
     public static BoxCollider2D Box(float x, float y, float w, int layer = 0, bool trigger = false) {
         BoxCollider2D box = Scenes.Add<BoxCollider2D>("Box");
         box.transform.position = new Vector3(x, y, 0);
@@ -41,10 +36,19 @@ public class LevelTests {
         box.isTrigger = trigger;
         return box;
     }
+}
+
+public class LevelTests {
+
+    // Taps to run and waits for the finish canvas after the portal.
+    static void Win(InGameSceneManager level) {
+        Level.Tap();
+        Host.RunUntil(() => level.llamaCanvas.activeSelf);
+    }
 
     [Fact]
     public void ThreePartsWinTheLlamaAndUnlockTheNextLevelButNotPastTheTemple() {
-        InGameSceneManager level = Play(0);
+        InGameSceneManager level = Level.Play(0);
         Assert.True(level.touchStart.activeSelf);
         Win(level);
         God.LevelData[] temple = God._god._wordsData[1].levelsData;
@@ -60,7 +64,7 @@ public class LevelTests {
         Host.RunUntil(() => Engine.scene == Scenes.LevelName(1, 1));
         Assert.False(God._god.timeAtack);
 
-        level = Play(11);
+        level = Level.Play(11);
         Win(level);
         Assert.True(God._god._wordsData[1].levelsData[11].llama);
         level.levelCompletedGroup.GetComponent<LevelComplete>().NextScene();
@@ -70,31 +74,31 @@ public class LevelTests {
     [Fact]
     public void TheLlamaTurnsAtAWallAndDiesOnAnEnemyOrPinnedBetweenWallsAndTheLevelRestarts() {
         // One wall ahead of the wall checker: one turn, and the run goes the other way.
-        Play(0);
+        Level.Play(0);
         Character llama = Character._character;
-        Engine.Build(() => Box(0.36f, 0.25f, 0.1f, Scenes.WallLayer));
+        Engine.Build(() => Level.Box(0.36f, 0.25f, 0.1f, Scenes.WallLayer));
         Engine.Run(0.2f);
-        Tap();
+        Level.Tap();
         Engine.Run(0.3f);
         Assert.Equal(-1, llama._direction);
         Assert.True(llama.transform.position.x < -0.5f);
         Assert.False(llama.finished);
 
         // Walls on both sides of the checker: two turns within 0.1 s.
-        Play(0);
+        Level.Play(0);
         Engine.Build(() => {
-            Box(0.36f, 0.25f, 0.1f, Scenes.WallLayer);
-            Box(0.24f, 0.25f, 0.1f, Scenes.WallLayer);
+            Level.Box(0.36f, 0.25f, 0.1f, Scenes.WallLayer);
+            Level.Box(0.24f, 0.25f, 0.1f, Scenes.WallLayer);
         });
         Engine.Run(0.1f);
         Assert.True(Character._character.finished);
         Assert.True(InGameSceneManager._inGameSceneManager.blood.activeSelf);
 
         // An enemy in the path: blood where it died, the camera shakes, the level reloads.
-        InGameSceneManager level = Play(0);
-        Engine.Build(() => Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
+        InGameSceneManager level = Level.Play(0);
+        Engine.Build(() => Level.Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
         Transform camera = ShakeEffect._shake.transform;
-        Tap();
+        Level.Tap();
         Host.RunUntil(() => level.blood.activeSelf);
         Assert.Equal(new Vector3(100, 100, 100), Character._character.transform.position);
         Assert.InRange(level.blood.transform.position.x, 0.4f, 1);
@@ -110,11 +114,11 @@ public class LevelTests {
 
     [Fact]
     public void ATapJumpsAndHoldingGlidesOnlyWhileFalling() {
-        Play(0);
+        Level.Play(0);
         Character llama = Character._character;
-        Tap();
+        Level.Tap();
         Engine.Run(0.2f);
-        Tap(false);
+        Level.Tap(false);
         Assert.Equal(5, llama._rigidbody.velocity.y);
         Assert.StartsWith("Jumping_", llama._anim.state);
         Engine.Run(0.2f);
@@ -131,7 +135,7 @@ public class LevelTests {
 
     [Fact]
     public void TheCompleteScreenPaysAVideoWithCountedCoinsAndGoesHome() {
-        InGameSceneManager level = Play(0);
+        InGameSceneManager level = Level.Play(0);
         LevelText ribbon = Host.Find<LevelText>();
         Assert.Equal("Level 1-1", ribbon.levelTxt.text);
         Assert.False(ribbon.timeAtack.activeSelf);
@@ -155,7 +159,7 @@ public class LevelTests {
 
     [Fact]
     public void TimeAttackFromTheCompleteScreenTimesTheRunAndTheFirstGoldEarnsAMedal() {
-        InGameSceneManager level = Play(0);
+        InGameSceneManager level = Level.Play(0);
         Win(level);
         level.levelCompletedGroup.GetComponent<LevelComplete>().TimeAtackMode();
         Host.RunUntil(() => InGameSceneManager._inGameSceneManager != null && InGameSceneManager._inGameSceneManager != level);
@@ -165,7 +169,7 @@ public class LevelTests {
         Assert.True(Host.Find<LevelText>().timeAtack.activeSelf);
         Assert.Equal("00:10:00", level.goldenTime.GetComponent<Text>().text);
 
-        Tap();
+        Level.Tap();
         Engine.Run(1);
         Assert.StartsWith("00:01:", level.timeAtackTimer.text);
         Host.RunUntil(() => level.llamaCanvas.activeSelf);
@@ -186,7 +190,7 @@ public class LevelTests {
 
     [Fact]
     public void TimeAttackPlacesSilverAndBronzeAndKeepsOnlyANewBest() {
-        InGameSceneManager level = Play(0, true);
+        InGameSceneManager level = Level.Play(0, true);
         God.LevelData data = God._god._wordsData[1].levelsData[0];
         data.gold = 1;
         data.bestTime = 1.5f;
@@ -217,9 +221,9 @@ public class LevelTests {
 
     [Fact]
     public void PauseFreezesTheRunAndResumesRetriesOrGoesHome() {
-        InGameSceneManager level = Play(0);
+        InGameSceneManager level = Level.Play(0);
         Character llama = Character._character;
-        Tap();
+        Level.Tap();
         Input.PressKey(KeyCode.Escape);
         Engine.Frame();
         PauseScreen pause = PauseScreen._pauseScreen;

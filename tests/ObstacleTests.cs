@@ -18,7 +18,7 @@ public class ObstacleTests {
     }
 
     static GameObject Body(float x, float y) {
-        GameObject body = LevelTests.Box(x, y, 0.2f).gameObject;
+        GameObject body = Level.Box(x, y, 0.2f).gameObject;
         body.AddComponent<Rigidbody2D>();
         return body;
     }
@@ -27,7 +27,7 @@ public class ObstacleTests {
     // and a wall checker; the rest stands apart, high above.
     [Fact]
     public void EachObstacleDoesItsPart() {
-        LevelTests.Play(0);
+        Level.Play(0);
         Character llama = Character._character;
         Enemy_AI ai = null;
         Enemy_Patrol patrol = null;
@@ -50,7 +50,7 @@ public class ObstacleTests {
             ai.whatIsWall = 1 << WallLayer;
             ai.dir = 1;
             ai.vel = 3;
-            LevelTests.Box(0.62f, 10, 0.1f, WallLayer);
+            Level.Box(0.62f, 10, 0.1f, WallLayer);
 
             patrol = Add<Enemy_Patrol>("Enemy_Patrol");
             patrol.transform.position = new Vector3(11, 12, 0);
@@ -67,7 +67,7 @@ public class ObstacleTests {
             cannon._bullets = Many(2, i => Bullet().gameObject);
             cannon.forceX = 5;
             cannon.delay = 1;
-            LevelTests.Box(3, 20, 0.2f);
+            Level.Box(3, 20, 0.2f);
             lava = Add<Enemy_Lava>("Enemy_Lava");
             lava.transform.position = new Vector3(0, 30, 0);
             lava._bullets = new[] { Bullet() };
@@ -79,20 +79,20 @@ public class ObstacleTests {
             fx = Add<CrazyFx>("CrazyFx");
             fx._mat = new Material();
 
-            box = LevelTests.Box(0.5f, 0.25f, 0.6f, 0, true).gameObject.AddComponent<Box>();
+            box = Level.Box(0.5f, 0.25f, 0.6f, 0, true).gameObject.AddComponent<Box>();
             box.box = box.gameObject;
             box._rigid = box.gameObject.AddComponent<Rigidbody2D>();
             box._particles = Obj("Particles", null, false);
             box.walls = 1 << 11;
-            LevelTests.Box(1.1f, 0.25f, 0.2f, 11);
-            platform = LevelTests.Box(0, -0.1f, 1).gameObject.AddComponent<BrokenPlatform>();
+            Level.Box(1.1f, 0.25f, 0.2f, 11);
+            platform = Level.Box(0, -0.1f, 1).gameObject.AddComponent<BrokenPlatform>();
             platform.GetComponent<BoxCollider2D>().size = new Vector2(1, 0.3f);
             platform.model = Obj("Model", platform.transform);
             platform.particle = Obj("Particle", platform.transform, false);
-            LevelTests.Box(-0.3f, 0.25f, 0.2f, 0, true).gameObject.AddComponent<WallChecker>();
+            Level.Box(-0.3f, 0.25f, 0.2f, 0, true).gameObject.AddComponent<WallChecker>();
 
-            tele = LevelTests.Box(20, 10, 1, 0, true).gameObject.AddComponent<Teleporte>();
-            Teleporte other = LevelTests.Box(25, 10, 1, 0, true).gameObject.AddComponent<Teleporte>();
+            tele = Level.Box(20, 10, 1, 0, true).gameObject.AddComponent<Teleporte>();
+            Teleporte other = Level.Box(25, 10, 1, 0, true).gameObject.AddComponent<Teleporte>();
             tele.otherTele = other.gameObject;
             other.otherTele = tele.gameObject;
             traveller = Body(20, 10);
@@ -105,9 +105,9 @@ public class ObstacleTests {
             door.buttonModels = Many(2, i => new Mesh());
             door.vertical = true;
             door.doorSize = 2;
-            weight = LevelTests.Box(32, 10, 0.2f, 12).gameObject;
+            weight = Level.Box(32, 10, 0.2f, 12).gameObject;
 
-            button = LevelTests.Box(40, 10, 0.5f, 0, true).gameObject.AddComponent<WallButton>();
+            button = Level.Box(40, 10, 0.5f, 0, true).gameObject.AddComponent<WallButton>();
             button._models = Many(2, i => Obj("Model", button.transform, i == 0));
             button._blocks = Many(2, i => Add<WallBlockEngine>("Block"));
             for (int i = 0; i < 2; i++) {

@@ -94,18 +94,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            // As in Unity, a RectTransform replaces the object's Transform in its place.
-            if (type == typeof(RectTransform) && !(transform is RectTransform))
-            {
-                var rect = new RectTransform { go = this, localPosition = transform.localPosition, localScale = transform.localScale, localRotation = transform.localRotation };
-                rect.parentTransform = transform.parentTransform;
-                if (rect.parentTransform != null) rect.parentTransform.children[rect.parentTransform.children.IndexOf(transform)] = rect;
-                foreach (Transform child in transform.children) child.parentTransform = rect;
-                rect.children.AddRange(transform.children);
-                components[components.IndexOf(transform)] = rect;
-                transform = rect;
-            }
-            if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type);
             c.go = this;
             components.Add(c);

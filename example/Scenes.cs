@@ -196,7 +196,8 @@ public static class Scenes {
         store.priceText_3 = Label(store.transform);
         SelectLlamaScreen shop = Add<SelectLlamaScreen>("SelectLlamaScreen", null, false);
         store.customizeLlama = shop.gameObject;
-        shop.llamaGroup = Obj("LlamaGroup", shop.transform).AddComponent<RectTransform>();
+        shop.llamaGroup = (RectTransform)new GameObject("LlamaGroup", typeof(RectTransform)).transform;
+        shop.llamaGroup.parent = shop.transform;
         shop.llamaName = Label(shop.transform);
         shop.llamas = Many(4, i => {
             LlamaSkin skin = Add<LlamaSkin>("Llama_" + i, shop.llamaGroup);

@@ -134,6 +134,25 @@ public class LevelTests {
     }
 
     [Fact]
+    public void ALlamaHeldInPlaceIsLiftedButNotOneThatTurns() {
+        Level.Play(0);
+        Character llama = Character._character;
+        llama.maxVel = 0;   // the wall's part: nothing moves it
+        Level.Tap();
+        Engine.Run(0.15f);
+        Assert.Equal(0.45f, llama.transform.position.y, 3);
+
+        Level.Play(0);
+        llama = Character._character;
+        llama.maxVel = 0;
+        Level.Tap();
+        Engine.Run(0.05f);
+        llama.ChangeDirection();
+        Engine.Run(0.1f);
+        Assert.Equal(0.25f, llama.transform.position.y, 3);
+    }
+
+    [Fact]
     public void TheCompleteScreenPaysAVideoWithCountedCoinsAndGoesHome() {
         InGameSceneManager level = Level.Play(0);
         LevelText ribbon = Host.Find<LevelText>();

@@ -265,7 +265,6 @@ namespace UnityEngine
             if (current is WaitForSeconds) return Time.time >= resumeAt;
             if (current is AsyncOperation op) return op.isDone;
             if (current is WWW www) { www.Wait(); return true; }
-            if (current is Coroutine c) return c.done;
             return true;
         }
     }

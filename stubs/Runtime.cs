@@ -78,14 +78,13 @@ namespace UnityEngine
     {
         public static int targetFrameRate = -1;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        // host: what OpenURL and Quit were last asked for.
+        // host: what OpenURL was last asked for.
         public static string openedURL { get; private set; }
-        public static bool quitRequested { get; private set; }
 
         public static void OpenURL(string url) { openedURL = url; Debug.Log("OpenURL " + url); }
-        public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+        public static void Quit() { Debug.Log("Application.Quit"); }
 
-        internal static void Reset() { targetFrameRate = -1; openedURL = null; quitRequested = false; }
+        internal static void Reset() { targetFrameRate = -1; openedURL = null; }
     }
 
     // Kept in a JSON file so that the next start reads what the last one wrote.
@@ -186,8 +185,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0; }
     }
 
     public class AudioClip : Object { }

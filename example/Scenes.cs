@@ -285,13 +285,13 @@ public static class Scenes {
         llama.minVelY = -5;
         llama.jumpHeight = 5;
         llama._normalizedHorizontalSpeed = 1;
-        llama.wallChecker = Obj("WallChecker", llama.transform).transform;
+        llama._model = Obj("Model", llama.transform).transform;
+        llama.wallChecker = Obj("WallChecker", llama._model).transform;
         llama.wallChecker.localPosition = new Vector3(0.3f, 0, 0);
         llama.groundCheck = Obj("GroundCheck", llama.transform).transform;
         llama.groundCheck.localPosition = new Vector3(0, -0.25f, 0);
         llama.whatIsGround = 1 << GroundLayer;
         llama.whatIsWall = 1 << WallLayer;
-        llama._model = Obj("Model", llama.transform).transform;
         llama.jumpFx = Obj("JumpFx", llama.transform, false);
         SkinnedMeshRenderer[] model = Model(llama._model);
         llama.hat = model[0];

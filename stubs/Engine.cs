@@ -194,11 +194,28 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation = Quaternion.identity;
 
+        // The parent's rotation turns the local offset, as in Unity (scale is left out).
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+            get { return parentTransform == null ? localPosition : parentTransform.position + Turn(parentTransform.Rotation(), localPosition); }
+            set
+            {
+                if (parentTransform == null) { localPosition = value; return; }
+                Quaternion q = parentTransform.Rotation();
+                localPosition = Turn(new Quaternion(-q.x, -q.y, -q.z, q.w), value - parentTransform.position);
+            }
         }
+
+        internal Quaternion Rotation() { return parentTransform == null ? localRotation : parentTransform.Rotation() * localRotation; }
+
+        // v turned by the unit quaternion q: v + 2w(u x v) + 2u x (u x v), u = (q.x, q.y, q.z).
+        static Vector3 Turn(Quaternion q, Vector3 v)
+        {
+            Vector3 u = new Vector3(q.x, q.y, q.z), t = 2 * Cross(u, v);
+            return v + q.w * t + Cross(u, t);
+        }
+
+        static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 
         public Transform parent
         {
@@ -441,7 +458,8 @@ namespace UnityEngine
 
         static void Call(string message)
         {
-            foreach (Component c in Components(false))
+            // Only the behaviours live when the pass begins: one activated during it waits a frame.
+            foreach (Component c in Components(false).ToList())
                 if (c is MonoBehaviour b && b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, message);
         }
 

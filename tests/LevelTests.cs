@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -73,29 +74,31 @@ public class LevelTests {
 
     [Fact]
     public void TheLlamaTurnsAtAWallAndDiesOnAnEnemyOrPinnedBetweenWallsAndTheLevelRestarts() {
-        // One wall ahead of the wall checker: one turn, and the run goes the other way.
-        Level.Play(0);
+        // A wall past the second part: the running llama turns, runs back alive and takes the third.
+        InGameSceneManager level = Level.Play(0);
         Character llama = Character._character;
-        Engine.Build(() => Level.Box(0.36f, 0.25f, 0.1f, Scenes.WallLayer));
-        Engine.Run(0.2f);
+        Engine.Build(() => Level.Box(5, 0.25f, 0.1f, Scenes.WallLayer));
+        Resources.FindObjectsOfTypeAll<Objective>().First(o => o.id == 2).transform.position = new Vector3(-1, 0.25f, 0);
         Level.Tap();
+        Host.RunUntil(() => llama._direction == -1);
         Engine.Run(0.3f);
-        Assert.Equal(-1, llama._direction);
-        Assert.True(llama.transform.position.x < -0.5f);
         Assert.False(llama.finished);
+        Assert.True(llama.transform.position.x < 4.5f);
+        Host.RunUntil(() => level.llamaCanvas.activeSelf);
+        Assert.Equal(3, level.totalParts);
 
-        // Walls on both sides of the checker: two turns within 0.1 s.
+        // Walls on both sides of the llama: two turns within 0.1 s.
         Level.Play(0);
         Engine.Build(() => {
             Level.Box(0.36f, 0.25f, 0.1f, Scenes.WallLayer);
-            Level.Box(0.24f, 0.25f, 0.1f, Scenes.WallLayer);
+            Level.Box(-0.36f, 0.25f, 0.1f, Scenes.WallLayer);
         });
         Engine.Run(0.1f);
         Assert.True(Character._character.finished);
         Assert.True(InGameSceneManager._inGameSceneManager.blood.activeSelf);
 
         // An enemy in the path: blood where it died, the camera shakes, the level reloads.
-        InGameSceneManager level = Level.Play(0);
+        level = Level.Play(0);
         Engine.Build(() => Level.Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
         Transform camera = ShakeEffect._shake.transform;
         Level.Tap();
@@ -256,6 +259,12 @@ public class LevelTests {
         Engine.Run(0.1f);
         Assert.False(pause.gameObject.activeSelf);
         Assert.True(llama.transform.position.x > at.x);
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.True(pause.gameObject.activeSelf);
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.False(pause.gameObject.activeSelf);
 
         Engine.Broadcast("OnApplicationPause", false);
         Assert.True(pause.gameObject.activeSelf);

@@ -111,6 +111,7 @@ public class Character : MonoBehaviour
     {
         _anim.Play("Walking");
         _state = State.Moving;
+        SoundManager._soundManager.WalkOn();
         // This loop ends by itself once _state leaves Moving, so calling StartRunning again starts
         // a second loop alongside it.
         StartCoroutine(StuckUpdate());
@@ -262,6 +263,7 @@ public class Character : MonoBehaviour
     {
         finished = true;
         _state = State.Stoped;
+        SoundManager._soundManager.WalkOff();
         // Kinematic stops gravity and collisions from moving the body during the portal animation.
         _rigidbody.isKinematic = true;
         _rigidbody.velocity = Vector2.zero;
@@ -346,6 +348,7 @@ public class Character : MonoBehaviour
         // effect appears where the character died.
         finished = true;
         _state = State.Stoped;
+        SoundManager._soundManager.WalkOff();
         _rigidbody.isKinematic = true;
         _rigidbody.velocity = Vector2.zero;
         Vector3 v = _transform.position;
@@ -376,6 +379,7 @@ public class Character : MonoBehaviour
     public void VictoryHunt()
     {
         _state = State.Stoped;
+        SoundManager._soundManager.WalkOff();
         _rigidbody.velocity = Vector2.zero;
         _anim.Play("Victory");
     }

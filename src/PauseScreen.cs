@@ -19,6 +19,9 @@ public class PauseScreen : MonoBehaviour {
 		SoundManager._soundManager.PlayDefaultButton ();
 		Time.timeScale = 1;
 		gameObject.SetActive (false);
+		if (Character._character._state == Character.State.Moving) {
+			SoundManager._soundManager.WalkOn ();
+		}
 	}
 
 	public void Retry(){

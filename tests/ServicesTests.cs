@@ -71,7 +71,7 @@ public class ServicesTests {
     }
 
     [Fact]
-    public void EffectsRotateOverTheSourcesTimedAudioStopsItsOwnAndWalkToggles() {
+    public void EffectsRotateOverTheSourcesTimedAudioStopsItsOwnAndTheWalkPlaysOnlyWhileRunning() {
         Host.Boot();
         SoundManager sound = SoundManager._soundManager;
         AudioSource[] effects = sound._audiosSources;
@@ -93,10 +93,39 @@ public class ServicesTests {
         Engine.Run(1);
         Assert.False(controlled[1].isPlaying);
 
-        sound.WalkOn();
-        Assert.True(sound.walkSource.isPlaying);
-        sound.WalkOff();
-        Assert.False(sound.walkSource.isPlaying);
+        // The walk sound plays from the tap and while a resumed run goes on; a pause, a death, a
+        // temple level won and a hunt's chest stop it.
+        Level.Play(0);
+        Engine.Build(() => Level.Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
+        AudioSource walk = SoundManager._soundManager.walkSource;
+        Escape();
+        Escape();
+        Assert.False(walk.isPlaying);
+        Level.Tap();
+        Assert.True(walk.isPlaying);
+        Escape();
+        Assert.False(walk.isPlaying);
+        Escape();
+        Assert.True(walk.isPlaying);
+        Host.RunUntil(() => Character._character.finished);
+        Assert.False(walk.isPlaying);
+
+        InGameSceneManager level = Level.Play(0);
+        walk = SoundManager._soundManager.walkSource;
+        Level.Tap();
+        Host.RunUntil(() => level.llamaCanvas.activeSelf);
+        Assert.False(walk.isPlaying);
+
+        ChalengeLevelManager hunt = HuntScene.Enter(1);
+        walk = SoundManager._soundManager.walkSource;
+        Level.Tap();
+        Host.RunUntil(() => hunt.llamaCanvas.activeSelf);
+        Assert.False(walk.isPlaying);
+    }
+
+    static void Escape() {
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame();
     }
 
     [Fact]

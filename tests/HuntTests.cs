@@ -20,11 +20,6 @@ public class HuntTests {
         return hunt.dieScreen.GetComponent<HuntDieScreen>();
     }
 
-    static void Escape() {
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
-    }
-
     static void AssertGoingHome() {
         Assert.Equal("Loading", Engine.scene);
         Assert.Equal("Inicial", God._god.levelToBeLoaded);
@@ -85,14 +80,14 @@ public class HuntTests {
         Assert.True(win.balloonGroup.activeSelf);
         Assert.False(win.chest.activeSelf);
         Assert.Equal("", win.nextBalloon.text);
-        Escape();
+        Level.Escape();
         Assert.Equal("Hunt_8", Engine.scene);
 
         win.CloseBalloonGroup();
         Assert.True(win.homeBt.activeSelf);
         Assert.True(win.nextSceneBt.activeSelf);
         Assert.False(win.nextScreenBt.activeSelf);
-        Escape();
+        Level.Escape();
         AssertGoingHome();
     }
 
@@ -115,7 +110,7 @@ public class HuntTests {
         Assert.True(warning.gameObject.activeSelf);
         Assert.False(warning.bau.activeSelf);
         Assert.Equal("LlamaWarningEnter", warning.GetComponent<Animator>().state);
-        Escape();
+        Level.Escape();
         Assert.Equal("LlamaWarningExit", warning.GetComponent<Animator>().state);
         Assert.Equal("Hunt_1", Engine.scene);
         warning.gameObject.SendMessage("SetActiveFalse");
@@ -153,7 +148,7 @@ public class HuntTests {
         Assert.Same(hunt, ChalengeLevelManager._chalengeLevelManager);
 
         warning.gameObject.SendMessage("SetActiveFalse");
-        Escape();
+        Level.Escape();
         AssertGoingHome();
     }
 
@@ -161,7 +156,7 @@ public class HuntTests {
     public void PauseInAHuntRetriesOrGoesHome() {
         ChalengeLevelManager hunt = HuntScene.Enter(1);
         Level.Tap();
-        Escape();
+        Level.Escape();
         PauseScreen pause = PauseScreen._pauseScreen;
         Assert.Equal(0, Time.timeScale);
         pause.Retry();
@@ -171,7 +166,7 @@ public class HuntTests {
         Assert.NotSame(hunt, ChalengeLevelManager._chalengeLevelManager);
 
         Engine.Frame();
-        Escape();
+        Level.Escape();
         Assert.True(PauseScreen._pauseScreen.gameObject.activeSelf);
         PauseScreen._pauseScreen.HomeScren();
         Assert.Equal(1, Time.timeScale);

@@ -29,6 +29,12 @@ public static class Level {
         }
     }
 
+    // Presses Escape for one frame.
+    public static void Escape() {
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame();
+    }
+
     public static BoxCollider2D Box(float x, float y, float w, int layer = 0, bool trigger = false) {
         BoxCollider2D box = Scenes.Add<BoxCollider2D>("Box");
         box.transform.position = new Vector3(x, y, 0);
@@ -173,8 +179,7 @@ public class LevelTests {
         Assert.InRange(int.Parse(screen.coins.text), 1, 95);
         Engine.Run(0.9f);
         Assert.Equal("100", screen.coins.text);
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
+        Level.Escape();
         Assert.Equal("Loading", Engine.scene);
         Host.RunUntil(() => Engine.scene == "Inicial");
     }
@@ -246,8 +251,7 @@ public class LevelTests {
         InGameSceneManager level = Level.Play(0);
         Character llama = Character._character;
         Level.Tap();
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
+        Level.Escape();
         PauseScreen pause = PauseScreen._pauseScreen;
         Assert.True(pause.gameObject.activeSelf);
         Assert.Equal(0, Time.timeScale);
@@ -259,11 +263,9 @@ public class LevelTests {
         Engine.Run(0.1f);
         Assert.False(pause.gameObject.activeSelf);
         Assert.True(llama.transform.position.x > at.x);
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
+        Level.Escape();
         Assert.True(pause.gameObject.activeSelf);
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
+        Level.Escape();
         Assert.False(pause.gameObject.activeSelf);
 
         Engine.Broadcast("OnApplicationPause", false);

@@ -26,8 +26,7 @@ public class ServicesTests {
 
         settings.QuametraGamesProfile();
         Assert.StartsWith("market://details?id=", Application.openedURL);
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
+        Level.Escape();
         Assert.False(settings.gameObject.activeSelf);
         Assert.True(settings.mainGroup.activeSelf && settings.worldCanvas.activeSelf);
     }
@@ -98,14 +97,14 @@ public class ServicesTests {
         Level.Play(0);
         Engine.Build(() => Level.Box(1, 0.25f, 0.2f, 0, true).gameObject.AddComponent<BaseEnemy>());
         AudioSource walk = SoundManager._soundManager.walkSource;
-        Escape();
-        Escape();
+        Level.Escape();
+        Level.Escape();
         Assert.False(walk.isPlaying);
         Level.Tap();
         Assert.True(walk.isPlaying);
-        Escape();
+        Level.Escape();
         Assert.False(walk.isPlaying);
-        Escape();
+        Level.Escape();
         Assert.True(walk.isPlaying);
         Host.RunUntil(() => Character._character.finished);
         Assert.False(walk.isPlaying);
@@ -121,11 +120,6 @@ public class ServicesTests {
         Level.Tap();
         Host.RunUntil(() => hunt.llamaCanvas.activeSelf);
         Assert.False(walk.isPlaying);
-    }
-
-    static void Escape() {
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame();
     }
 
     [Fact]

@@ -13,6 +13,8 @@ public class Enemy_AI : BaseEnemy
     public int dir;
 
     Quaternion targetDir;
+    // True while the check point is inside a wall, so one wall flips the enemy once.
+    bool inWall;
 
     // Use this for initialization
     private void Awake()
@@ -28,10 +30,12 @@ public class Enemy_AI : BaseEnemy
     // Update is called once per frame
     void Update()
     {
-        if (Physics2D.OverlapPoint(checkCollision.position, whatIsWall))
+        bool hit = Physics2D.OverlapPoint(checkCollision.position, whatIsWall);
+        if (hit && !inWall)
         {
             StartCoroutine(Flip());
         }
+        inWall = hit;
     }
 
     IEnumerator Flip()

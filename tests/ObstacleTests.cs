@@ -46,7 +46,8 @@ public class ObstacleTests {
             ai.transform.position = new Vector3(0, 10, 0);
             ai.gameObject.AddComponent<Rigidbody2D>();
             ai._model = At(0, 10, ai.transform);
-            ai.checkCollision = At(0.3f, 10, ai.transform);
+            // Its check point starts inside the wall and stays there for two frames.
+            ai.checkCollision = At(0.6f, 10, ai.transform);
             ai.whatIsWall = 1 << WallLayer;
             ai.dir = 1;
             ai.vel = 3;
@@ -139,6 +140,7 @@ public class ObstacleTests {
         Engine.Run(0.1f);
         Assert.Equal(-1, ai.dir);
         Assert.True(ai.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(ai.transform.position.x < -0.5f);
         Assert.Equal(-1, patrol.dir);
         Assert.InRange(patrol._transform.position.x, 10.5f, 14);
         Assert.NotEqual(Quaternion.identity, patrol._model.localRotation);

@@ -124,13 +124,15 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call replaces interstitial with a new object, dropping the previous one.
+    /// Each call replaces interstitial with a new object, dropping the previous one. Closing it
+    /// requests the next.
     /// </summary>
     public void RequestInterstitial()
     {
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
         interstitial = new InterstitialAd(adUnitId);
+        interstitial.OnAdClosed += HandleInterstitialClosed;
         interstitial.LoadAd(CreateAdRequest());
      
 
@@ -338,6 +340,7 @@ public class AdsManager : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         print("HandleInterstitialClosed event received");
+        RequestInterstitial();
       
     }
 
@@ -370,6 +373,9 @@ public class AdsManager : MonoBehaviour
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
         print("HandleRewardBasedVideoClosed event received");
+        // A video closed before its reward gets no request from the reward handler, so one is
+        // made here.
+        RequestRewardBasedVideo();
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Linq;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Analytics;
@@ -155,8 +156,9 @@ public class MenuTests {
     [Fact]
     public void LoadingShowsAnInterstitialOnlyWhenTheTimerAllowsAndAdsArentRemoved() {
         God god = Host.Boot();
-        // Only AdMob's interstitial is left, and showing it uses it up.
+        // Only AdMob's interstitial is left, and none fills its place once shown.
         Advertisement.ready = false;
+        MobileAds.fill = false;
         god.removeAds = 1;
         god.adsTimer = 0;
         Reload();

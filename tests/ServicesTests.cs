@@ -150,22 +150,35 @@ public class ServicesTests {
         Assert.False(ads.rewardPlayer);
         Advertisement.ready = true;
         Assert.True(ads.VideoIsReady());
+        // The user closes an AdMob video before its reward: the next is requested.
+        MobileAds.fill = true;
+        ads.HandleRewardBasedVideoClosed(null, System.EventArgs.Empty);
+        Assert.True(ads.rewardBasedVideo.IsLoaded());
     }
 
     [Fact]
     public void InterstitialsAlternateBetweenTheNetworksAndFallBackToTheOther() {
         Host.Boot();
         AdsManager ads = AdsManager._adsManager;
-        // Unity's ad reports a finish, which sets rewardPlayer; AdMob's interstitial is used up.
+        // Unity's ad reports a finish, which sets rewardPlayer. The boot showed Unity's, so AdMob
+        // goes first; a closed AdMob interstitial requests the next.
         bool[] unity = new bool[4];
         for (int i = 0; i < 4; i++) {
             ads.rewardPlayer = false;
             ads.ShowIntertitial();
             unity[i] = ads.rewardPlayer;
         }
-        Assert.NotEqual(unity[0], unity[1]);
-        Assert.True(unity[2] && unity[3]);
+        Assert.Equal(new[] { false, true, false, true }, unity);
         Advertisement.ready = false;
+        Assert.True(ads.InterticialIsReady());
+        // With no fill the shown one isn't replaced, and AdMob's next turn falls back to Unity.
+        MobileAds.fill = false;
+        ads.ShowIntertitial();
         Assert.False(ads.InterticialIsReady());
+        Advertisement.ready = true;
+        ads.ShowIntertitial();
+        ads.rewardPlayer = false;
+        ads.ShowIntertitial();
+        Assert.True(ads.rewardPlayer);
     }
 }

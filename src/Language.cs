@@ -28,7 +28,7 @@ public class Language {
 		
 		string[] lines = StringFile.text.Split('\n');
 		foreach( string line in lines ) {
-			string[] pair = line.TrimEnd('\r').Split('=');
+			string[] pair = line.TrimEnd('\r').Split(new[] { '=' }, 2);
 			
 			if (pair.Length < 2 || pair[0] == string.Empty)
 				continue;
@@ -41,7 +41,7 @@ public class Language {
 		if (_strings == null)
 			return lines;
 		foreach( KeyValuePair<string, string> p in _strings ) {
-			lines.Add(p.Key+"="+p.Value);
+			lines.Add(p.Key+"="+p.Value.Replace("\\", "\\\\").Replace("\n", "\\n"));
 		}
 		return lines;
 	}

@@ -49,6 +49,13 @@ public class ServicesTests {
         Assert.Equal("Caçada", hunt.text);
         Assert.Equal("Fase", hidden.text);
         Assert.Equal("[NO_SUCH_TAG]", unknown.text);
+
+        // A saved entry keeps its newline and backslash when the lines are read back.
+        Language pt = LocalizationManager._localizationManager._languages[1];
+        pt.AddEntry("TWO_LINES", "A\nB\\C");
+        Language again = new Language { StringFile = new TextAsset(string.Join("\n", pt.SaveLanguage())) };
+        Assert.Equal("A\nB\\C", again.GetString("TWO_LINES"));
+        Assert.Equal("Caçada", again.GetString("HUNT"));
     }
 
     [Fact]

@@ -105,15 +105,16 @@ public class SelectLlamaScreen : MonoBehaviour, IPointerDownHandler, IPointerUpH
         }
 
         lastTarget = targetLlama;
-        // Each end hides one arrow. Moving back into the middle shows both arrows again through
-        // the last branch.
+        // Each end hides its own arrow and shows the other; the middle shows both.
         if (targetLlama == llamas.Length - 1)
         {
             rightButton.SetActive(false);
+            leftButton.SetActive(true);
         }
         else if (targetLlama == 0)
         {
             leftButton.SetActive(false);
+            rightButton.SetActive(true);
         }
         else
         {

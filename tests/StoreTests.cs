@@ -80,6 +80,16 @@ public class StoreTests {
         shop.SelectChar();
         Assert.Equal(2, god.currentLlama);
         Assert.True(shop.selectedtext.activeSelf);
+        // Stepped back to the first skin and closed, the screen opens on the last: only the left
+        // arrow shows.
+        shop.SubtractButton();
+        shop.SubtractButton();
+        Assert.False(shop.leftButton.activeSelf);
+        shop.CloseScreen();
+        god.currentLlama = 3;
+        OpenShop();
+        Assert.False(shop.rightButton.activeSelf);
+        Assert.True(shop.leftButton.activeSelf);
 
         shop.SelectBalloon(1);
         Assert.Equal(0, god.equipedBalloon);

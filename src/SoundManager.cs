@@ -122,8 +122,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        // This sets the volume of the current effect source. musicSouce keeps its own volume.
-        _audiosSources[currentAudioSource].volume = 0.6f;
+        musicSouce.volume = 0.6f;
         musicSouce.clip = menuMusic;
         musicSouce.Play();
         currentMusicPlaying = "Menu";
@@ -135,7 +134,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.8f;
+        musicSouce.volume = 0.8f;
         musicSouce.clip = inGameMusic;
         musicSouce.Play();
         currentMusicPlaying = "InGame";
@@ -147,7 +146,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.9f;
+        musicSouce.volume = 0.9f;
         musicSouce.clip = victoryMusic;
         musicSouce.Play();
         currentMusicPlaying = "Victory";
@@ -161,7 +160,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.8f;
+        musicSouce.volume = 0.8f;
         musicSouce.clip = huntMusic;
         musicSouce.Play();
         currentMusicPlaying = "InGame";
@@ -175,7 +174,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        _audiosSources[currentAudioSource].volume = 0.9f;
+        musicSouce.volume = 0.9f;
         musicSouce.clip = huntVictory;
         musicSouce.Play();
         currentMusicPlaying = "Victory";

@@ -339,10 +339,10 @@ public class God : MonoBehaviour {
             gotTime = false;
         }
         else {                                          //if us the server time
-            gotTime = true;
             // The body must be a plain integer Unix timestamp in seconds; anything else throws
-            // here and gotTime stays set to true with an unset time.
+            // here, before gotTime is set.
             currentDateTime = UnixTimeStampToDateTime(int.Parse(hs_post.text));
+            gotTime = true;
         }
     }
 

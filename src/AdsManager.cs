@@ -254,8 +254,9 @@ public class AdsManager : MonoBehaviour
             if (Advertisement.IsReady("video")) {
                 ShowAdPlacement();
             }
-            // If unity ads is not ready show adMobAd
-            else if (interstitial.IsLoaded()) {
+            // If unity ads is not ready show adMobAd. On the first start the loading screen can
+            // ask before Start has made the interstitial.
+            else if (interstitial != null && interstitial.IsLoaded()) {
                 interstitial.Show();
             }
         }

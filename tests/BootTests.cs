@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -7,6 +8,8 @@ public class BootTests {
     [Fact]
     public void LogoLoadsTheMenuThroughLoadingWithEachManagerOnce() {
         Host.Reset();
+        // Unity Ads isn't ready yet when the first loading screen asks for an interstitial.
+        Advertisement.ready = false;
         Screen.width = 2560;
         Screen.height = 1440;
         Engine.Start("Logo");

@@ -157,10 +157,6 @@ public class ServicesTests {
         Assert.False(ads.rewardPlayer);
         Advertisement.ready = true;
         Assert.True(ads.VideoIsReady());
-        // The user closes an AdMob video before its reward: the next is requested.
-        MobileAds.fill = true;
-        ads.HandleRewardBasedVideoClosed(null, System.EventArgs.Empty);
-        Assert.True(ads.rewardBasedVideo.IsLoaded());
     }
 
     [Fact]

@@ -130,17 +130,17 @@ public class FinishTimeAtack : MonoBehaviour
 
         trofeu.GetComponent<MeshRenderer>().material = _materials[place];
 
-        float c = t;
+        float time = t;
         // The hundredths are truncated in whole seconds and clamped to 99. For example, 75.456
         // displays as 01:15:45.
-        int _c = (int)t;
-        int minutes = _c / 60;
-        int seconds = _c % 60;
-        float mileseconds = (c - _c) * 100;
-        if (mileseconds > 99)
-            mileseconds = 99;
+        int wholeSeconds = (int)t;
+        int minutes = wholeSeconds / 60;
+        int seconds = wholeSeconds % 60;
+        float hundredths = (time - wholeSeconds) * 100;
+        if (hundredths > 99)
+            hundredths = 99;
 
-        currentTime.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+        currentTime.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
         // The stored trophy is updated only with a new best time, so a slower run never lowers it.
         if (God._god._wordsData[world].levelsData[level].bestTime > t || God._god._wordsData[world].levelsData[level].bestTime == 0)
         {
@@ -151,31 +151,31 @@ public class FinishTimeAtack : MonoBehaviour
         }
         else
         {
-            c = God._god._wordsData[world].levelsData[level].bestTime;
-            _c = (int)God._god._wordsData[world].levelsData[level].bestTime;
-            minutes = _c / 60;
-            seconds = _c % 60;
-            mileseconds = (c - _c) * 100;
-            if (mileseconds > 99)
-                mileseconds = 99;
+            time = God._god._wordsData[world].levelsData[level].bestTime;
+            wholeSeconds = (int)God._god._wordsData[world].levelsData[level].bestTime;
+            minutes = wholeSeconds / 60;
+            seconds = wholeSeconds % 60;
+            hundredths = (time - wholeSeconds) * 100;
+            if (hundredths > 99)
+                hundredths = 99;
         }
 
 
 
 
-        bestTime.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+        bestTime.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 
 
 
-        c = God._god._wordsData[world].levelsData[level].gold;
-        _c = (int)God._god._wordsData[world].levelsData[level].gold;
-        minutes = _c / 60;
-        seconds = _c % 60;
-        mileseconds = (c - _c) * 100;
-        if (mileseconds > 99)
-            mileseconds = 99;
+        time = God._god._wordsData[world].levelsData[level].gold;
+        wholeSeconds = (int)God._god._wordsData[world].levelsData[level].gold;
+        minutes = wholeSeconds / 60;
+        seconds = wholeSeconds % 60;
+        hundredths = (time - wholeSeconds) * 100;
+        if (hundredths > 99)
+            hundredths = 99;
 
-        goldenTime.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, mileseconds);
+        goldenTime.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 
         // Colors every trophy slot from the level's best place down to bronze. With currentTrofy
         // 2, slots for silver and bronze are colored.

@@ -60,25 +60,25 @@ public class InGameSceneManager : MonoBehaviour {
             totemGroup.SetActive(false);
             goldenTime.SetActive(true);
 
-            int cl = God._god.currentLevel;
-            int cw = God._god.currentWorld;
+            int level = God._god.currentLevel;
+            int world = God._god.currentWorld;
 
-            float _time = God._god._wordsData[cw].levelsData[cl].gold;
+            float gold = God._god._wordsData[world].levelsData[level].gold;
 
             // Gold time split for display, e.g. 75.42 s gives 01:15:42.
-            int sec = (int)God._god._wordsData[cw].levelsData[cl].gold;
+            int wholeSeconds = (int)God._god._wordsData[world].levelsData[level].gold;
 
-            int _c = sec / 60;
-            int s = sec % 60;
+            int minutes = wholeSeconds / 60;
+            int seconds = wholeSeconds % 60;
 
-            float ms = (_time - sec) * 100;
+            float hundredths = (gold - wholeSeconds) * 100;
 
             // Caps the hundredths at two digits so rounding never prints 100.
-            if (ms > 99) {
-                ms = 99;
+            if (hundredths > 99) {
+                hundredths = 99;
             }
 
-            goldenTime.GetComponent<Text>().text = string.Format("{0:00}:{1:00}:{2:00}", _c, s, ms);
+            goldenTime.GetComponent<Text>().text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 
             God._god.timeAttackTimes++;
             God._god.wasTimeAttack = true;
@@ -104,30 +104,30 @@ public class InGameSceneManager : MonoBehaviour {
     IEnumerator TimeAtackCoroutine() {
 
         timeIsRunnig = true;
-        float _t = Time.time;
+        float startTime = Time.time;
 
         while (timeIsRunnig) {
             // Waits about one frame per tick; the shown time is always measured from Time.time, so
             // tick length does not change it.
             yield return new WaitForSeconds(Time.deltaTime);
 
-            float _ms = Time.time - _t;
+            float elapsed = Time.time - startTime;
 
-            int _c = (int)_ms;
+            int wholeSeconds = (int)elapsed;
 
-            int minutes = _c / 60;
-            int seconds = _c % 60;
+            int minutes = wholeSeconds / 60;
+            int seconds = wholeSeconds % 60;
 
             // Hundredths of a second from the fraction, e.g. 3.456 s shows 45.
-            float ms = (_ms - _c) * 100;
+            float hundredths = (elapsed - wholeSeconds) * 100;
 
-            if (ms > 99) {
-                ms = 99;
+            if (hundredths > 99) {
+                hundredths = 99;
             }
 
-            timeAtackTimer.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, ms);
+            timeAtackTimer.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 
-            finishTime = _ms;
+            finishTime = elapsed;
 
 
         }

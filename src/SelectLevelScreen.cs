@@ -35,43 +35,42 @@ public class SelectLevelScreen : MonoBehaviour {
     public void SetScreen(){
 		gameObject.SetActive (true);
 		float totalTime = 0;
-		float trofyAverage = 0;
+		float trofyPoints = 0;
 		int levelsPlayed = 0;
-		int mounstersKilled = 0;
+		int llamasWon = 0;
 		for (int i = 0; i < God._god._wordsData[God._god.currentWorld].levelsData.Length; i++) {
 			if(God._god._wordsData[God._god.currentWorld].levelsData[i].llama){
-				mounstersKilled ++;
+				llamasWon ++;
 			}
 			if(God._god._wordsData[God._god.currentWorld].levelsData[i].bestTime>0){
 				levelsPlayed ++;
 				totalTime +=God._god._wordsData[God._god.currentWorld].levelsData[i].bestTime;
-				trofyAverage+= 4 - God._god._wordsData[God._god.currentWorld].levelsData[i].currentTrofy;
+				trofyPoints+= 4 - God._god._wordsData[God._god.currentWorld].levelsData[i].currentTrofy;
 			}
 		}
 
 		if (levelsPlayed == God._god._wordsData [God._god.currentWorld].levelsData.Length) {
-			float min = totalTime;
-			int intMin =(int)totalTime;
-			int secs = intMin / 60; 
-			int rest = intMin % 60; 
-			float percentSec = (min - intMin) * 100;
+			int wholeSeconds =(int)totalTime;
+			int minutes = wholeSeconds / 60; 
+			int seconds = wholeSeconds % 60; 
+			float hundredths = (totalTime - wholeSeconds) * 100;
 
-			if(percentSec>99){
-				percentSec = 99;
+			if(hundredths>99){
+				hundredths = 99;
 			}
 
-			totalTimeTxt.text = string.Format("{0:00}:{1:00}:{2:00}",secs,rest,percentSec);
-			trofy.color = trofyColors[(int)( 36/trofyAverage )];
+			totalTimeTxt.text = string.Format("{0:00}:{1:00}:{2:00}",minutes,seconds,hundredths);
+			trofy.color = trofyColors[(int)( 36/trofyPoints )];
 		}
 
-		int aux = (int)(mounstersKilled*5.3f+trofyAverage);
-		if (aux >= 99) {
-			aux = 100;
+		int percent = (int)(llamasWon*5.3f+trofyPoints);
+		if (percent >= 99) {
+			percent = 100;
 			percentCompleted.color = trofyColors[1];
 		} else {
 			percentCompleted.color =Color.white;
 		}
-		percentCompleted.text = aux+ "% "+LocalizationManager.Localize("[COMPLETED]");
+		percentCompleted.text = percent+ "% "+LocalizationManager.Localize("[COMPLETED]");
 
 		tittle.text =LocalizationManager.Localize("[TEMPLE]") +" "+ God._god._wordsData [God._god.currentWorld].worldID;
 		subtittle.text =LocalizationManager.Localize("[WORLD_1_SUB]");

@@ -152,10 +152,10 @@ public class God : MonoBehaviour {
     }
 
     private void SetScreenResolution() {
-        int x = Screen.width * Screen.height;
+        int pixels = Screen.width * Screen.height;
         // 2073600 is 1920 x 1080; larger screens render at half width and height, e.g. 2560x1440
         // becomes 1280x720.
-        if(x > 2073600) {         //if is a retina resolution
+        if(pixels > 2073600) {         //if is a retina resolution
             Screen.SetResolution(Screen.width / 2, Screen.height / 2, true);
         }
     }
@@ -192,14 +192,14 @@ public class God : MonoBehaviour {
             string[] _loadLevel = _loadString.Split('|');
 
             //get data from this temple (string[0])
-            God._god._wordsData[i].unlocked = BoolToString(_loadLevel[0]);
+            God._god._wordsData[i].unlocked = StringToBool(_loadLevel[0]);
 
             //get data for each level
             for (int j = 1; j < 13; j++) {
                 string[] _loadLevelData = _loadLevel[j].Split(';');
 
-                God._god._wordsData[i].levelsData[j - 1].unlocked = BoolToString(_loadLevelData[0]);
-                God._god._wordsData[i].levelsData[j - 1].llama = BoolToString(_loadLevelData[1]);
+                God._god._wordsData[i].levelsData[j - 1].unlocked = StringToBool(_loadLevelData[0]);
+                God._god._wordsData[i].levelsData[j - 1].llama = StringToBool(_loadLevelData[1]);
                 God._god._wordsData[i].levelsData[j - 1].currentTrofy = int.Parse(_loadLevelData[2]);
                 // Times are parsed with the current culture, the same one ToString used when
                 // saving.
@@ -213,14 +213,14 @@ public class God : MonoBehaviour {
         for (int i = 0; i < _loadLlamasData.Length; i++) {
             // The count comes from the saved string, so the saved list must not be longer than the
             // array.
-            God._god._llamaCollorsData[i].unlocked = BoolToString(_loadLlamasData[i]);
+            God._god._llamaCollorsData[i].unlocked = StringToBool(_loadLlamasData[i]);
         }
 
         _loadString = PlayerPrefs.GetString("Balloons");
         string[] _loadBalloonsData = _loadString.Split('|');
 
         for (int i = 0; i < _loadBalloonsData.Length; i++) {
-            God._god._balloons[i].unlocked = BoolToString(_loadBalloonsData[i]);
+            God._god._balloons[i].unlocked = StringToBool(_loadBalloonsData[i]);
         }
 
         //load last time so we can verify if player can have a daily Reward
@@ -235,9 +235,9 @@ public class God : MonoBehaviour {
         dailyRewardTimes = int.Parse(_statsData[6]);
         
 
-        string _loadSTring = PlayerPrefs.GetString("LastDaily");
+        _loadString = PlayerPrefs.GetString("LastDaily");
 
-        string[] _timeSeparator = _loadSTring.Split(' ');
+        string[] _timeSeparator = _loadString.Split(' ');
 
         string[] _data = _timeSeparator[0].Split('/');
         string[] _time = _timeSeparator[1].Split(':');
@@ -248,10 +248,10 @@ public class God : MonoBehaviour {
     }
 
     /// <summary>
-    /// Despite the name, converts a string to bool: only the exact text "True" gives true.
+    /// Only the exact text "True" gives true.
     /// </summary>
-    private static bool BoolToString(string b) {
-        return b == "True" ? true : false;
+    private static bool StringToBool(string b) {
+        return b == "True";
     }
 
     #endregion
@@ -269,7 +269,6 @@ public class God : MonoBehaviour {
         string _saveString = string.Empty;
 
         for (int i = 1; i < _god._wordsData.Length; i++) {                   //save places data in worldsFile
-            _saveString = string.Empty;
             _saveString = _god._wordsData[i].unlocked.ToString();
 
             for (int j = 0; j < _god._wordsData[i].levelsData.Length; j++) {
@@ -299,7 +298,6 @@ public class God : MonoBehaviour {
         PlayerPrefs.SetString("LlamasData", _saveString);
         yield return null;
 
-        _saveString = string.Empty;
         _saveString = totalCoins + "|" + totalMedals + "|" + huntLevel + "|" + currentLanguage + "|" + equipedBalloon + "|" + currentLlama + "|" + dailyRewardTimes;
         // Stored in the invariant culture's DateTime.ToString form, which Load splits on ' ', '/'
         // and ':'.
@@ -325,23 +323,23 @@ public class God : MonoBehaviour {
     public IEnumerator GetServerTime() {
 
         string phpController = "http://timeserver.example/phpcontroller.php";
-        string post_url = phpController + "?action=getservertime";
+        string timeUrl = phpController + "?action=getservertime";
 
         // Http request for the current time
 
-        WWW hs_post = new WWW(post_url);
+        WWW timeRequest = new WWW(timeUrl);
         // Without a response gotTime stays false and NewDailyReward returns 0, so no daily reward
         // is offered.
-        yield return hs_post;
+        yield return timeRequest;
 
-        if (hs_post.error != null) {            //se der erro, n vai poder pegar daily reward
-            print("There was an error getting time : " + hs_post.error);
+        if (timeRequest.error != null) {            //se der erro, n vai poder pegar daily reward
+            print("There was an error getting time : " + timeRequest.error);
             gotTime = false;
         }
         else {                                          //if us the server time
             // The body must be a plain integer Unix timestamp in seconds; anything else throws
             // here, before gotTime is set.
-            currentDateTime = UnixTimeStampToDateTime(int.Parse(hs_post.text));
+            currentDateTime = UnixTimeStampToDateTime(int.Parse(timeRequest.text));
             gotTime = true;
         }
     }
@@ -354,8 +352,7 @@ public class God : MonoBehaviour {
     /// Seconds between t and the server time; 0 when no server time was received.
     /// </summary>
     public double NewDailyReward(DateTime t) {
-        DateTime newT = currentDateTime;
-        TimeSpan timeSpan = newT - t;           //get the times difference
+        TimeSpan timeSpan = currentDateTime - t;           //get the times difference
 
         double _d = timeSpan.TotalSeconds;
 

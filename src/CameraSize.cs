@@ -6,19 +6,19 @@ public class CameraSize : MonoBehaviour
     public float camSize = 62;
     private float finalFildOfView;
     private float factor;
-    private float x = 0;
-    private float y = 0;
+    private float width = 0;
+    private float height = 0;
 
 	// Use this for initialization
 	void Awake ()
     {
         _cam = GetComponent<Camera>();
-        x = Screen.width;
-        y = Screen.height;
+        width = Screen.width;
+        height = Screen.height;
         // factor is height/width. For 1920×1080, factor is 0.5625 and the field of view is
         // 62×0.5625 = 34.875. At 2160×1080, factor is 0.5 and the view is widened: 62×0.5×1.1 =
         // 34.1.
-        factor = (y/ x);
+        factor = (height/ width);
         if (factor > 0.5f) {
             finalFildOfView = camSize * factor * 1f;
         }else {

@@ -323,12 +323,12 @@ public class Character : MonoBehaviour
             jumpTimer = Time.time + 0.2f;
             // The int overload excludes the upper bound, so r is 2 or 3.
             int r = Random.Range(2, 4);
-            string name = "Jumping_" + r;
+            string jumpAnimation = "Jumping_" + r;
             // Cleared now so the rest of this frame's Update doesn't treat the character as still
             // grounded.
             grounded = false;
             _anim.SetBool("Ground", false);
-            _anim.Play(name, 0, 0);
+            _anim.Play(jumpAnimation, 0, 0);
 
             _rigidbody.velocity = new Vector2(_rigidbody.velocity.x, jumpHeight);
             jumpFx.SetActive(true);

@@ -143,20 +143,20 @@ public class HuntLevelComplete : MonoBehaviour {
     /// total, so a gain of 200 takes 40 steps.
     /// </summary>
     IEnumerator GetCoins() {
-        int _c = God._god.totalCoins;
+        int shownCoins = God._god.totalCoins;
         while (true) {
-            while (_c >= God._god.totalCoins) {
+            while (shownCoins >= God._god.totalCoins) {
                 yield return new WaitForSeconds(0.2f);
             }
 
-            while (_c < God._god.totalCoins) {
-                _c += 5;
-                coins.text = _c.ToString();
+            while (shownCoins < God._god.totalCoins) {
+                shownCoins += 5;
+                coins.text = shownCoins.ToString();
                 yield return new WaitForSeconds(0.01f);
             }
 
-            _c = God._god.totalCoins;
-            coins.text = _c.ToString();
+            shownCoins = God._god.totalCoins;
+            coins.text = shownCoins.ToString();
         }
     }
 }

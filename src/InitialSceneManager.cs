@@ -28,9 +28,9 @@ public class InitialSceneManager : MonoBehaviour {
         SetCoins();
 
         if (God._god.gotTime) {
-            double times = God._god.NewDailyReward(God._god.lastDaily);
+            double secondsSinceDaily = God._god.NewDailyReward(God._god.lastDaily);
             // 65000 seconds is about 18 hours since the last daily reward.
-            if (times > 65000) {
+            if (secondsSinceDaily > 65000) {
                 // "RemoveAds" exists only after a save, so a fresh install gets no reward on first
                 // launch.
                 if (PlayerPrefs.HasKey("RemoveAds")) {              //only give the reward after checking if is not the first time

@@ -105,20 +105,20 @@ public class LevelComplete : MonoBehaviour {
     /// Coin counter that climbs in steps of 5 towards totalCoins, then shows the exact value.
     /// </summary>
     IEnumerator GetCoins() {
-        int _c = God._god.totalCoins;
+        int shownCoins = God._god.totalCoins;
         while (true) {
-            while (_c >= God._god.totalCoins) {
+            while (shownCoins >= God._god.totalCoins) {
                 yield return new WaitForSeconds(0.1f);
             }
 
-            while (_c < God._god.totalCoins) {
-                _c += 5;
-                coins.text = _c.ToString();
+            while (shownCoins < God._god.totalCoins) {
+                shownCoins += 5;
+                coins.text = shownCoins.ToString();
                 yield return new WaitForSeconds(0.03f);
             }
 
-            _c = God._god.totalCoins;
-            coins.text = _c.ToString();
+            shownCoins = God._god.totalCoins;
+            coins.text = shownCoins.ToString();
         }
     }
     

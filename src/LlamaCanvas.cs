@@ -7,7 +7,7 @@ public class LlamaCanvas : MonoBehaviour {
 	public SkinnedMeshRenderer colar;
 	public SkinnedMeshRenderer[] llamaParts;
 
-	private string s=string.Empty;
+	private string canvasAnimation=string.Empty;
 
 	void Start () {
 		SetLlamaSkin ();
@@ -44,10 +44,10 @@ public class LlamaCanvas : MonoBehaviour {
 			
 		}
 
-		if (s == string.Empty) {
-			s = "LlamaCanvas_" +Random.Range(1,3);
+		if (canvasAnimation == string.Empty) {
+			canvasAnimation = "LlamaCanvas_" +Random.Range(1,3);
 		}
 
-		_anim.Play (s,0,0);
+		_anim.Play (canvasAnimation,0,0);
 	}
 }

@@ -116,8 +116,8 @@ public class SelectWorldScreen : MonoBehaviour
         }
 
         // Moves a fifth of the remaining distance each physics step, so the motion eases out.
-        float t = Mathf.Abs(target.x - worldGroup.position.x) / 5;
-        worldGroup.position = Vector3.MoveTowards(worldGroup.position, target, t);
+        float step = Mathf.Abs(target.x - worldGroup.position.x) / 5;
+        worldGroup.position = Vector3.MoveTowards(worldGroup.position, target, step);
 
 
 

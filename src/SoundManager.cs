@@ -324,7 +324,7 @@ public class SoundManager : MonoBehaviour
 
         // The index is saved because the rotation advances before the wait. Stopping by
         // currentAudioControlled afterwards would hit a different source.
-        int t = currentAudioControlled;
+        int index = currentAudioControlled;
 
         _audioControlled[currentAudioControlled].clip = a;
 
@@ -332,7 +332,7 @@ public class SoundManager : MonoBehaviour
         AddCurrentControlled();
         yield return new WaitForSeconds(time);
 
-        _audioControlled[t].Stop();
+        _audioControlled[index].Stop();
 
     }
 

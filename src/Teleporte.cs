@@ -16,8 +16,8 @@ public class Teleporte : MonoBehaviour
     {
         
 
-        bool t = false;
-        bool t2 = false;
+        bool arrivedAtOther = false;
+        bool arrivedHere = false;
 
         for (int i = 0; i < otherTele.GetComponent<Teleporte>().teleportedObjects.Count; i++)
         {
@@ -26,7 +26,7 @@ public class Teleporte : MonoBehaviour
             {
 
 
-                t = true;
+                arrivedAtOther = true;
 
             }
 
@@ -37,12 +37,12 @@ public class Teleporte : MonoBehaviour
             if (teleportedObjects[i] == other.gameObject)
             {
                     
-                t2 = true;
+                arrivedHere = true;
             }
         }
 
         // The object has just arrived here from the partner, so it is ignored until it leaves.
-        if (t2 == true)
+        if (arrivedHere == true)
         {          
             return;
         }
@@ -50,7 +50,7 @@ public class Teleporte : MonoBehaviour
 
         
 
-        if (t == false)
+        if (arrivedAtOther == false)
         {
             otherTele.GetComponent<Teleporte>().teleportedObjects.Add(other.gameObject);
             other.gameObject.transform.position = otherTele.transform.position;

@@ -45,11 +45,11 @@ public class Enemy_AI : BaseEnemy
 
         if (dir == -1)
         {
-            targetDir = new Quaternion(0, 0, 0, 1);
+            targetDir = Quaternion.identity;
         }
         else
         {
-            // (0,1,0,0) is a 180° turn about Y, and (0,0,0,1) is no rotation.
+            // (0,1,0,0) is a 180° turn about Y.
             targetDir = new Quaternion(0, 1, 0, 0);
         }
 

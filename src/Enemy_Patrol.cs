@@ -38,7 +38,7 @@ public class Enemy_Patrol : MonoBehaviour
         // Here dir 1 means no rotation, which is the opposite of Enemy_AI's mapping.
         if (dir == 1)
         {
-            targetDir = new Quaternion(0, 0, 0, 1);
+            targetDir = Quaternion.identity;
         }
         else
         {

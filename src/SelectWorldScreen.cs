@@ -31,7 +31,7 @@ public class SelectWorldScreen : MonoBehaviour
     float lastTouchPos;
     public static bool mouseDown;
 
-    Vector3 vectorZoom = new Vector3(1.0f, 1.0f, 1.0f);
+    Vector3 vectorZoom = Vector3.one;
 
     public GameObject[] squares;
     public GameObject particlesUnlock;
@@ -159,7 +159,7 @@ public class SelectWorldScreen : MonoBehaviour
         {
             _worlds[l].GetComponent<WorldCanvas>().DeselectWorld();
         }
-        squares[l].transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        squares[l].transform.localScale = Vector3.one;
         squares[c].transform.localScale = new Vector3(3.0f, 3.0f, 3.0f);
 
         SoundManager._soundManager.PlayDefaultButton();
@@ -182,7 +182,7 @@ public class SelectWorldScreen : MonoBehaviour
         {
             _worlds[l].GetComponent<WorldCanvas>().DeselectWorld();
         }
-        squares[l].transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        squares[l].transform.localScale = Vector3.one;
         squares[c].transform.localScale = new Vector3(3.0f, 3.0f, 3.0f);
         selectedWorld = c;
     }

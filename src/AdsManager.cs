@@ -142,14 +142,10 @@ public class AdsManager : MonoBehaviour
     {
         string adUnitId = "YOUR_REWARDED_VIDEO_AD_UNIT_ID";
 
-        // This local hides the field, but both hold the same singleton, so the load targets the
-        // object Start subscribed to.
-        RewardBasedVideoAd rewardBasedVideo = RewardBasedVideoAd.Instance;
-
         AdRequest request = new AdRequest.Builder().Build();
 
        
-        rewardBasedVideo.LoadAd(request, adUnitId);
+        RewardBasedVideoAd.Instance.LoadAd(request, adUnitId);
      
           
 

@@ -198,8 +198,7 @@ public class InGameSceneManager : MonoBehaviour {
     public void ChangeTimeAtackMode() {             //reload level on timeAtack
         God._god.timeAtack = true;
 
-        string lts = God._god._wordsData[God._god.currentWorld].levelsData[God._god.currentLevel].levelName;
-        God._god.levelToBeLoaded = lts;
+        God._god.levelToBeLoaded = God._god._wordsData[God._god.currentWorld].levelsData[God._god.currentLevel].levelName;
         God._god.loadingWaitTime = 0.1f;
         SceneManager.LoadScene("Loading");
     }

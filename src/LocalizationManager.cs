@@ -89,7 +89,7 @@ public class LocalizationManager : Singleton<LocalizationManager> {
 	}
 	
 	public void UpdateLabels() {
-		LabelLocalization[] labels = Resources.FindObjectsOfTypeAll<LabelLocalization>() as LabelLocalization[];
+		LabelLocalization[] labels = Resources.FindObjectsOfTypeAll<LabelLocalization>();
 		foreach (LabelLocalization l in labels) {
 			l.Localize();
 		}

@@ -45,7 +45,7 @@ public class WallBlockEngine : MonoBehaviour {
     public void PlayBlockSound()
     {
 
-        float initialTime = dist / vel *1f;
+        float initialTime = dist / vel;
         
         StartCoroutine(SoundManager._soundManager.PlayControlledAudio(initialTime, SoundManager._soundManager.wallBlock));
     }
